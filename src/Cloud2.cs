@@ -61,7 +61,7 @@ namespace Quadaza
         public Cloud2(QuadazaGame game, int xPos, int yPos, int lifeSpan)
             : base(game)
         {
-            DrawOrder = (int)QuadazaGame.Layers.CLOUDS;
+            DrawOrder = (int)ComponentDrawOrder.Cloud;
             m_Cloud = Game.Content.Load<Texture2D>("Images/Cloud/TempCloud");
             m_XLocation = xPos;
             m_YLocation = yPos;

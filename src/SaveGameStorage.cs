@@ -1,7 +1,6 @@
 namespace Quadaza
 {
 using Quadaza.FlowerField;
-using Quadaza.Menus;
 
 ///<summary>
 ///Storage for level save data, if tress and flowers are destoryed, upon loading the game 

@@ -37,11 +37,11 @@ namespace Quadaza
             // The flag selects which UI layer the bar draws in.
             if (background)
             {
-                DrawOrder = (int)QuadazaGame.Layers.UIBACKGROUND;
+                DrawOrder = (int)ComponentDrawOrder.BackgroundBar;
             }
             else
             {
-                DrawOrder = (int)QuadazaGame.Layers.UIPORTION;
+                DrawOrder = (int)ComponentDrawOrder.HealthBar;
             }
         }
 

@@ -1,5 +1,4 @@
 using Quadaza.ObjectSystem;
-using Quadaza.Scripts;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
