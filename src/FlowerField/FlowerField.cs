@@ -62,8 +62,8 @@ namespace Quadaza.FlowerField
         private QuadazaGame game;
 
         /// <summary>
-        /// Public and writable, so outside code can force a state and skip AddHeat's setup of
-        /// m_FieldFire.
+        /// Public and writable, so outside code can force a state without AddHeat; m_FieldFire
+        /// then holds no fires.
         /// </summary>
         public FlowerState m_State;
 
@@ -83,6 +83,7 @@ namespace Quadaza.FlowerField
 
             m_Transparency = 0;
             m_State = FlowerState.Healthy;
+            m_FieldFire = new List<FlowerFieldFire>();
 
             // Collision
             m_Body = FarseerGames.FarseerPhysics.Factories.BodyFactory.Instance.CreateRectangleBody(m_Simulator, 200, 200, 1);
