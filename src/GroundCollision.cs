@@ -109,6 +109,7 @@ public class GroundCollision : Microsoft.Xna.Framework.DrawableGameComponent
         Vertices vert = new Vertices(array);
         m_Center = vert.GetCentroid();
         m_Body = BodyFactory.Instance.CreatePolygonBody(m_Simulator, vert, 1);
+        m_Body.Position = m_Center;
         // Static, so the mass of 1 passed above never moves the ground.
         m_Body.IsStatic = true;
 

@@ -177,7 +177,7 @@ namespace Quadaza
             m_Body.Rotation = 0;
             m_Body.IgnoreGravity = true;
             m_Geom = GeomFactory.Instance.CreateRectangleGeom(m_Simulator, m_Body, m_Frame.Width / 4, m_Frame.Height);
-            m_Geom.CollidesWith = CollisionCategory.Cat4;
+            m_Geom.CollidesWith = CollisionCategory.Cat4 | CollisionCategory.Cat5;
             m_Geom.CollisionCategories = CollisionCategory.None;
             m_Geom.CollisionGroup = 90;
             m_Geom.RestitutionCoefficient = 0;
