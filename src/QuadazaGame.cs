@@ -221,6 +221,7 @@ namespace Quadaza
             Components.Add(m_Tree1);
             Components.Add(m_Tree2);
             Components.Add(m_Tree3);
+            Components.Add(m_Tree4);
             Components.Add(m_CircleTarget);
             Components.Add(m_Foreground);
             Components.Add(m_Background1);

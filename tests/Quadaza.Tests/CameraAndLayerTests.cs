@@ -38,17 +38,17 @@ namespace Quadaza.Tests
             ForegroundProbe layer = new ForegroundProbe(game);
             layer.Initialize();
             game.Camera.Offset = 1500;
-            layer.Update(null);
+            layer.Update(TestGame.Frame);
             Assert.Equal("Images/Background/Layer1.1", layer.First);
 
             game.Camera.Offset = 2100;
-            layer.Update(null);
+            layer.Update(TestGame.Frame);
             Assert.Equal("Images/Background/Layer1.2", layer.First);
             Assert.Equal(1024, layer.FirstPos);
             Assert.Equal(3, layer.Count);
 
             game.Camera.Offset = 2000;
-            layer.Update(null);
+            layer.Update(TestGame.Frame);
             Assert.Equal("Images/Background/Layer1.1", layer.First);
             Assert.Equal(0, layer.FirstPos);
         }

@@ -16,7 +16,7 @@ namespace Quadaza.Tests
     /// </summary>
     class TestGame : QuadazaGame
     {
-        static readonly GameTime Frame = new GameTime(TimeSpan.FromSeconds(1.0 / 60));
+        public static readonly GameTime Frame = new GameTime(TimeSpan.FromSeconds(1.0 / 60));
 
         public TestGame()
         {
@@ -66,11 +66,8 @@ namespace Quadaza.Tests
         /// </summary>
         public void Turn(int degrees)
         {
-            SetMouse(400);
+            SetMouse(Mouse.GetState().X + degrees);
             Step();
-            SetMouse(400 + degrees);
-            Step();
-            SetMouse(400 + degrees);
         }
 
         /// <summary>
