@@ -217,6 +217,7 @@ namespace Quadaza
             Components.Add(m_LightRay0);
             Components.Add(m_LightRay1);
             Components.Add(m_LightRay2);
+            Components.Add(m_LightRay3);
             Components.Add(m_Stencil);
             Components.Add(m_Tree1);
             Components.Add(m_Tree2);
