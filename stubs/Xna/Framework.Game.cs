@@ -96,7 +96,7 @@ namespace Microsoft.Xna.Framework
 
         public GraphicsDeviceManager(Game game)
         {
-            game.GraphicsDeviceManager = this;
+            game.DeviceManager = this;
         }
 
         public int PreferredBackBufferWidth { get; set; }
@@ -122,7 +122,7 @@ namespace Microsoft.Xna.Framework
         GameWindow m_Window;
         bool m_Exiting;
 
-        internal GraphicsDeviceManager GraphicsDeviceManager;
+        internal GraphicsDeviceManager DeviceManager;
         internal bool IsInitialized;
 
         public Game()
@@ -143,7 +143,7 @@ namespace Microsoft.Xna.Framework
 
         public GraphicsDevice GraphicsDevice
         {
-            get { return GraphicsDeviceManager.GraphicsDevice; }
+            get { return DeviceManager.GraphicsDevice; }
         }
 
         public bool IsFixedTimeStep { get; set; }
@@ -190,7 +190,7 @@ namespace Microsoft.Xna.Framework
 
         public void Run()
         {
-            GraphicsDeviceManager manager = GraphicsDeviceManager;
+            GraphicsDeviceManager manager = DeviceManager;
             m_Window = new GameWindow(manager.PreferredBackBufferWidth, manager.PreferredBackBufferHeight, manager.IsFullScreen);
             Mouse.Window = m_Window;
             Initialize();

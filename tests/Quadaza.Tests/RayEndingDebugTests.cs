@@ -10,25 +10,10 @@ namespace Quadaza.Tests
 {
     public class RayEndingDebugTests
     {
-        static TestGame Play(float x)
-        {
-            TestGame game = new TestGame();
-            game.StartPlay();
-            game.Lych.XPosition = x;
-            game.Steps(5);
-            return game;
-        }
-
-        static System.Drawing.Color LychPixel(TestGame game)
-        {
-            Vector2 screen = game.Camera.GetScreenPos(new Vector2(game.Lych.XPosition, game.Lych.YPosition));
-            return game.DrawAndRead((int)screen.X, (int)screen.Y);
-        }
-
         [Fact]
         public void TheLastRayBurnsTheLychToDeathAndItComesBackToTheLeft()
         {
-            TestGame game = Play(8400);
+            TestGame game = TestGame.PlayAt(8400);
             float health = game.Lych.Health;
             game.Step();
             Assert.Equal(health - 10, game.Lych.Health);
@@ -39,7 +24,7 @@ namespace Quadaza.Tests
             float died = game.Lych.XPosition;
             game.Step();
             // The dead frame (90, 60, 60) under the ray's white at alpha 60.
-            System.Drawing.Color dead = LychPixel(game);
+            System.Drawing.Color dead = game.LychPixel();
             Assert.InRange(dead.R, 126, 132);
             Assert.InRange(dead.G, 103, 109);
             Assert.False(TestGame.IsRgb(game.DrawAndRead(60, 60), 255, 0, 0));
@@ -69,7 +54,7 @@ namespace Quadaza.Tests
         [Fact]
         public void PastTheEndTheTomeGivesWayToDarknessAndTheWinPose()
         {
-            TestGame game = Play(8700);
+            TestGame game = TestGame.PlayAt(8700);
             Vector2 tome = game.Camera.GetScreenPos(new Vector2(8800, 250));
             Assert.True(TestGame.IsRgb(game.DrawAndRead((int)tome.X + 10, (int)tome.Y + 10), 120, 70, 30));
 
@@ -84,14 +69,14 @@ namespace Quadaza.Tests
         [Fact]
         public void TabShowsAndHidesThePhysicsOutlines()
         {
-            TestGame game = Play(328);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 230, 230, 200));
+            TestGame game = TestGame.PlayAt(328);
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 230, 230, 200));
             game.Press(Keys.Tab);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 255, 0, 0));
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 255, 0, 0));
             Vector2 corner = game.Camera.GetScreenPos(new Vector2(game.Lych.XPosition + 15, game.Lych.YPosition + 80));
             Assert.True(TestGame.IsRgb(game.DrawAndRead((int)corner.X, (int)corner.Y), 255, 255, 255));
             game.Press(Keys.Tab);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 230, 230, 200));
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 230, 230, 200));
         }
     }
 }

@@ -10,15 +10,6 @@ namespace Quadaza.Tests
 {
     public class SpellTests
     {
-        static TestGame Play(float x = 328)
-        {
-            TestGame game = new TestGame();
-            game.StartPlay();
-            game.Lych.XPosition = x;
-            game.Steps(30);
-            return game;
-        }
-
         static void Cast(TestGame game, int frames)
         {
             Mouse.SetState(new MouseState(Mouse.GetState().X, 300, ButtonState.Pressed, ButtonState.Released));
@@ -37,7 +28,7 @@ namespace Quadaza.Tests
         [Fact]
         public void TheMouseTurnsTheAimAndTheTargetCirclesTheLych()
         {
-            TestGame game = Play();
+            TestGame game = TestGame.PlayAt(328);
             float before = game.Lych.AimAngle;
             game.Turn(30);
             Assert.Equal(Math.Cos(before + Math.PI / 6), Math.Cos(game.Lych.AimAngle), 3);
@@ -56,7 +47,7 @@ namespace Quadaza.Tests
         [Fact]
         public void FireDrainsManaWhileHeldAndTheRightButtonSwitchesToWind()
         {
-            TestGame game = Play();
+            TestGame game = TestGame.PlayAt(328);
             game.AimAt(270);
             Assert.True(TestGame.IsRgb(game.DrawAndRead(190, 120), 0, 0, 255));
             float full = game.Lych.Mana;
@@ -84,7 +75,7 @@ namespace Quadaza.Tests
         [Fact]
         public void FireBurnsTheLastTreeAndItsSmokeMakesACloud()
         {
-            TestGame game = Play(6800);
+            TestGame game = TestGame.PlayAt(6800);
             Tree tree4 = game.Components.OfType<Tree>().Last();
             game.AimAt(0);
             Cast(game, 60);
@@ -100,7 +91,7 @@ namespace Quadaza.Tests
         [Fact]
         public void FireOnAWaterfallOpensItsBlockerAndACloudForms()
         {
-            TestGame game = Play(1850);
+            TestGame game = TestGame.PlayAt(1850);
             game.Steps(30, Keys.D);
             Assert.InRange(game.Lych.XPosition, 1840, 1866);
             Water water1 = game.Components.OfType<Water>().First();
@@ -117,7 +108,7 @@ namespace Quadaza.Tests
         [Fact]
         public void HayFeverStopsTheLychUntilFireBurnsTheField()
         {
-            TestGame game = Play(6500);
+            TestGame game = TestGame.PlayAt(6500);
             FlowerField.FlowerField field = game.Get<FlowerField.FlowerField>();
             game.Steps(30, Keys.D);
             Assert.Equal(6500, game.Lych.XPosition, 0);
@@ -135,7 +126,7 @@ namespace Quadaza.Tests
         [Fact]
         public void WindPushesACloudAndAimedBelowLaunchesTheLych()
         {
-            TestGame game = Play();
+            TestGame game = TestGame.PlayAt(328);
             game.AimAt(0);
             Cloud2 cloud = new Cloud2(game, 600, 478, 5000);
             cloud.FadeIn();

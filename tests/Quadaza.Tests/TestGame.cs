@@ -55,6 +55,18 @@ namespace Quadaza.Tests
                 Press(Keys.Enter);
         }
 
+        /// <summary>
+        /// A new game in play with the Lych moved to x, as a loaded save moves it.
+        /// </summary>
+        public static TestGame PlayAt(float x)
+        {
+            TestGame game = new TestGame();
+            game.StartPlay();
+            game.Lych.XPosition = x;
+            game.Steps(30);
+            return game;
+        }
+
         public void SetMouse(int x, bool left = false, bool right = false)
         {
             Mouse.SetState(new MouseState(x, 300, left ? ButtonState.Pressed : ButtonState.Released,
@@ -96,6 +108,15 @@ namespace Quadaza.Tests
         {
             Draw(Frame);
             return GraphicsDevice.BackBuffer.GetPixel(x, y);
+        }
+
+        /// <summary>
+        /// Draws a frame and reads the pixel at the Lych's body position.
+        /// </summary>
+        public System.Drawing.Color LychPixel()
+        {
+            Vector2 screen = Camera.GetScreenPos(new Vector2(Lych.XPosition, Lych.YPosition));
+            return DrawAndRead((int)screen.X, (int)screen.Y);
         }
 
         public static bool IsRgb(System.Drawing.Color pixel, int r, int g, int b)

@@ -1,4 +1,3 @@
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -16,11 +15,11 @@ namespace Quadaza.Tests
 
             game.Steps(100, Keys.D);
             Assert.InRange(game.Lych.XPosition, 500, 800);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 220, 180, 120));
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 220, 180, 120));
             game.Steps(30, Keys.A);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 120, 180, 220));
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 120, 180, 220));
             game.Steps(10);
-            Assert.True(TestGame.IsRgb(LychPixel(game), 200, 230, 230));
+            Assert.True(TestGame.IsRgb(game.LychPixel(), 200, 230, 230));
 
             float highest = game.Lych.YPosition;
             for (int i = 0; i < 700; i++)
@@ -34,12 +33,6 @@ namespace Quadaza.Tests
             float stopped = game.Lych.XPosition;
             game.Steps(60, Keys.D);
             Assert.Equal(stopped, game.Lych.XPosition, 0);
-        }
-
-        static System.Drawing.Color LychPixel(TestGame game)
-        {
-            Vector2 screen = game.Camera.GetScreenPos(new Vector2(game.Lych.XPosition, game.Lych.YPosition));
-            return game.DrawAndRead((int)screen.X, (int)screen.Y);
         }
     }
 }
