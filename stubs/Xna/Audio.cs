@@ -13,22 +13,11 @@ namespace Microsoft.Xna.Framework.Audio
 
         public SoundEffectInstance Play(float volume, float pitch, float pan, bool loop)
         {
-            return new SoundEffectInstance(loop);
+            return new SoundEffectInstance();
         }
     }
 
     public class SoundEffectInstance
     {
-        bool m_IsLooped;
-
-        internal SoundEffectInstance(bool isLooped)
-        {
-            m_IsLooped = isLooped;
-        }
-
-        public bool IsLooped
-        {
-            get { return m_IsLooped; }
-        }
     }
 }

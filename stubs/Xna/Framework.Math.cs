@@ -36,7 +36,6 @@ namespace Microsoft.Xna.Framework
 
         public override bool Equals(object obj) { return obj is Vector2 && (Vector2)obj == this; }
         public override int GetHashCode() { return X.GetHashCode() ^ (Y.GetHashCode() * 397); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     public struct Vector3
