@@ -233,16 +233,11 @@ namespace FarseerGames.FarseerPhysics.Collisions
         /// </summary>
         private static bool Cross(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
         {
-            float d1 = Side(c, d, a);
-            float d2 = Side(c, d, b);
-            float d3 = Side(a, b, c);
-            float d4 = Side(a, b, d);
+            float d1 = Vertices.Cross(c, d, a);
+            float d2 = Vertices.Cross(c, d, b);
+            float d3 = Vertices.Cross(a, b, c);
+            float d4 = Vertices.Cross(a, b, d);
             return ((d1 > 0 && d2 < 0) || (d1 < 0 && d2 > 0)) && ((d3 > 0 && d4 < 0) || (d3 < 0 && d4 > 0));
-        }
-
-        private static float Side(Vector2 o, Vector2 a, Vector2 p)
-        {
-            return (a.X - o.X) * (p.Y - o.Y) - (a.Y - o.Y) * (p.X - o.X);
         }
     }
 }

@@ -115,7 +115,10 @@ namespace FarseerGames.FarseerPhysics.Collisions
             return vertices;
         }
 
-        private static float Cross(Vector2 o, Vector2 a, Vector2 b)
+        /// <summary>
+        /// Which side of the line from o through a the point b lies on: the cross product's sign.
+        /// </summary>
+        internal static float Cross(Vector2 o, Vector2 a, Vector2 b)
         {
             return (a.X - o.X) * (b.Y - o.Y) - (a.Y - o.Y) * (b.X - o.X);
         }

@@ -201,12 +201,7 @@ namespace Microsoft.Xna.Framework.Graphics
             using (Bitmap file = new Bitmap(new MemoryStream(File.ReadAllBytes(path))))
             {
                 Texture2D texture = new Texture2D(null, file.Width, file.Height);
-                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(texture.Bitmap))
-                {
-                    g.CompositingMode = CompositingMode.SourceCopy;
-                    g.DrawImage(file, new System.Drawing.Rectangle(0, 0, file.Width, file.Height));
-                }
-                texture.IsClear = Array.TrueForAll(texture.ReadPixels(), p => (p >> 24) == 0);
+                texture.SetData(ReadPixels(file));
                 return texture;
             }
         }
@@ -221,12 +216,15 @@ namespace Microsoft.Xna.Framework.Graphics
             get { return Bitmap.Height; }
         }
 
-        int[] ReadPixels()
+        /// <summary>
+        /// The bitmap's pixels as ARGB, alpha in the top byte, whatever its own format.
+        /// </summary>
+        static int[] ReadPixels(Bitmap bitmap)
         {
-            BitmapData locked = Bitmap.LockBits(new System.Drawing.Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-            int[] pixels = new int[Width * Height];
+            BitmapData locked = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            int[] pixels = new int[bitmap.Width * bitmap.Height];
             Marshal.Copy(locked.Scan0, pixels, 0, pixels.Length);
-            Bitmap.UnlockBits(locked);
+            bitmap.UnlockBits(locked);
             return pixels;
         }
 
@@ -235,7 +233,7 @@ namespace Microsoft.Xna.Framework.Graphics
         /// </summary>
         public void GetData<T>(T[] data) where T : struct
         {
-            int[] pixels = ReadPixels();
+            int[] pixels = ReadPixels(Bitmap);
             if (data is Color[])
             {
                 Color[] colors = (Color[])(object)data;
