@@ -170,8 +170,8 @@ namespace Quadaza.FlowerField
 
                     if (m_FireCounter > BurnoutDuration)
                     {
-                        // Every fire is asked to clear. Only fires already Dead are removed from
-                        // Components, and the list itself is never emptied here.
+                        // Every fire is asked to clear. Fires already Dead are removed from
+                        // Components and from the list.
                         foreach (FlowerFieldFire field_Fire in m_FieldFire)
                         {
                             field_Fire.RequestClear = true;
@@ -179,14 +179,15 @@ namespace Quadaza.FlowerField
                             if (field_Fire.Dead)
                                 game.Components.Remove(field_Fire);
                         }
+                        m_FieldFire.RemoveAll(field_Fire => field_Fire.Dead);
 
-                        // The list still holds its four fires, so it stays non-null after this.
+                        // The state changes to BurnedOut once every fire is gone, so this block
+                        // runs on each frame until the last fire has died.
                         if (m_FieldFire.Count == 0)
+                        {
                             m_FieldFire = null;
-
-                        // The state changes to BurnedOut on the first frame past BurnoutDuration,
-                        // so this block runs only once.
-                        m_State = FlowerState.BurnedOut;
+                            m_State = FlowerState.BurnedOut;
+                        }
                     }
 
                     // This is set on every Burned frame, so the sparkles stop when burning ends.
@@ -230,9 +231,9 @@ namespace Quadaza.FlowerField
                 return;
 
 
-            // Below the threshold a single heat call ignites the field. Otherwise heat raises
-            // alpha by 0.015.
-            if (m_Transparency < BurningThreshold)
+            // Once alpha reaches the threshold a heat call ignites the field. Below it, heat
+            // raises alpha by 0.015.
+            if (m_Transparency >= BurningThreshold)
             {
                 m_FieldFire = new List<FlowerFieldFire>();
                 // Four fires are placed across the field. Each is added to Components and updates

@@ -114,7 +114,9 @@ namespace Quadaza.Tests
             Assert.Equal(6500, game.Lych.XPosition, 0);
 
             game.AimAt(45);
-            Cast(game, 1);
+            Cast(game, 5);
+            Assert.Equal(FlowerState.Healthy, field.m_State);
+            Cast(game, 15);
             Assert.Equal(FlowerState.Burning, field.m_State);
             Assert.Equal(4, game.Components.OfType<FlowerField.FlowerFieldFire>().Count());
             game.Steps(30, Keys.D);
