@@ -107,12 +107,12 @@ namespace Quadaza
                 float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
                 // The lifespan counts down once per update, not per second. Infinite or
                 // nonpositive values are left unchanged, and infinity stays above zero below, so
-                // that emitter never stops.
+                // that emitter stops only when switched off or asked to clear.
                 if (EmitterLifespan > 0 && (!Single.IsInfinity(EmitterLifespan)))
                     EmitterLifespan--;
 
                 // Should the Emitter go on forever, or only for a while?
-                m_Emitting = (EmitterLifespan > 0);
+                m_Emitting = (m_Emitting && EmitterLifespan > 0 && !m_Dying);
                 //Time for a new particle!
                 if (ParticleCount < MaxParticles && Frames % FrameDelay == 0 && m_Emitting)
                 {
@@ -295,8 +295,8 @@ namespace Quadaza
             set
             {
                 this.EmitterLifespan = value;
-                // Infinity counts as above zero. Each active Update recomputes this from the
-                // lifespan anyway.
+                // Infinity counts as above zero. Each active Update switches it off once the
+                // lifespan runs out or a clear is requested.
                 m_Emitting = (value > 0); //Constraint. Is Emitting when EmitterLifespan exceeds value zero (0).
             }
         }

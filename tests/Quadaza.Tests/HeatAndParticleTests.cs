@@ -15,12 +15,17 @@ namespace Quadaza.Tests
             sparkles.d_LifeMin_Particle = 2;
             sparkles.d_LifeMax_Particle = 2;
             int bodies = game.PhysicsSimulator.BodyList.Count;
+            sparkles.Emitting = false;
+            for (int i = 0; i < 10; i++)
+                sparkles.Update(TestGame.Frame);
+            Assert.Equal(bodies, game.PhysicsSimulator.BodyList.Count);
+            sparkles.Emitting = true;
             for (int i = 0; i < 30; i++)
                 sparkles.Update(TestGame.Frame);
             // One spawns each update, but dead ones are reused instead of made anew.
             Assert.InRange(game.PhysicsSimulator.BodyList.Count - bodies, 3, 6);
 
-            sparkles.d_Lifespan_Emitter = 0;
+            // The emitter never ages out, so only the clear request stops its spawning.
             sparkles.RequestClear = true;
             sparkles.Update(TestGame.Frame);
             Assert.False(sparkles.Dead);
