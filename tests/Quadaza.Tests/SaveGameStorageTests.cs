@@ -8,14 +8,11 @@ namespace Quadaza.Tests
     public class SaveGameStorageTests
     {
         [Fact]
-        public void AFileNotFlaggedTrueGivesOnlyTheFlagAndTwoWaterFrames()
+        public void AFileNotFlaggedTrueGivesOnlyTheFlag()
         {
-            File.WriteAllLines("savegame.txt", new[] { "False", "4", "11", "300" });
-            SaveGameStorage.SaveInfo info = new SaveGameStorage().LoadGame();
-            Assert.False(info.LoadOrNot);
-            Assert.Equal(4, info.WaterFrame1);
-            Assert.Equal(11, info.WaterFrame2);
-            Assert.Equal(0, info.Cur_Health);
+            SaveGameStorage storage = new SaveGameStorage();
+            storage.SaveGame(new SaveGameStorage.SaveInfo { Cur_Health = 250.5f, WaterFrame1 = 7, WaterFrame2 = 14 });
+            Assert.Equal(new SaveGameStorage.SaveInfo(), storage.LoadGame());
         }
 
         [Theory]
