@@ -25,7 +25,7 @@ namespace Quadaza
             maxWidth = Width;
             currWidth = Width;
             boxHeight = Height;
-            portionBox.Location = new Point(xPos, yPos);
+            portionBox.Location = new Point(0, 0);
             drawBox.Location = new Point(xPos, yPos);
             drawBox.Height = boxHeight;
             drawBox.Width = currWidth;

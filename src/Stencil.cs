@@ -46,7 +46,7 @@ namespace Quadaza
 
                 // SaveStateMode.None means the stencil and blend states set below stay active
                 // after End, so they are reset by hand afterwards.
-                game.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                game.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
 
                 game.GraphicsDevice.RenderState.StencilEnable = true;
                 // Each drawn pixel writes 1 into the stencil buffer.

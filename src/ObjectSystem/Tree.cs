@@ -65,7 +65,7 @@ namespace Quadaza.ObjectSystem
             m_Glitter.Initialize();
 
             var myRectangle = new Rectangle((int) (m_TopLeft.X + m_Texture.Width/2) - 40,
-                                            (int) (m_TopLeft.Y + m_Texture.Width/2) - 40,
+                                            (int) (m_TopLeft.Y + m_Texture.Height/2) - 40,
                                             m_Texture.Width/2 + 40, m_Texture.Height/2 + 40);
 
             m_TreeFire.SetRectangleEmitter = myRectangle;

@@ -21,7 +21,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum SpriteSortMode
     {
-        Deferred
+        Deferred,
+        Immediate
     }
 
     public enum SaveStateMode

@@ -86,9 +86,8 @@ namespace FarseerGames.GettingStarted.DrawingSystem
             // This cast requires the brush to be built with a QuadazaGame. With the parameterless
             // constructor _game is null, and so is the cast result.
             QuadazaGame gladGame = (QuadazaGame) _game;
-            // The origin is the texture centre plus one pixel. The height uses integer division,
-            // so an odd height rounds down.
-            spriteBatch.Draw(_circleTexture, gladGame.Camera.GetScreenPos(position), null, Color.White, 0, new Vector2(1 + _circleTexture.Width / 2f, 1 + _circleTexture.Height / 2), 1, SpriteEffects.None, _layer);
+            // The origin is the texture centre plus one pixel.
+            spriteBatch.Draw(_circleTexture, gladGame.Camera.GetScreenPos(position), null, Color.White, 0, new Vector2(1 + _circleTexture.Width / 2f, 1 + _circleTexture.Height / 2f), 1, SpriteEffects.None, _layer);
 
         }
     }

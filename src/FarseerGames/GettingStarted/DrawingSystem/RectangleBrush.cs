@@ -80,7 +80,7 @@ namespace FarseerGames.GettingStarted.DrawingSystem
             // The game passed in must be a QuadazaGame, since the cast here throws otherwise;
             // Load must run first or the texture is null. The origin is the texture centre plus
             // one pixel, so position marks the box centre in world space.
-            spriteBatch.Draw(_rectangleTexture, game.Camera.GetScreenPos(position), null, Color.White, 0, new Vector2(1 + _rectangleTexture.Width / 2f,1+ _rectangleTexture.Height / 2), 1, SpriteEffects.None, _layer);
+            spriteBatch.Draw(_rectangleTexture, game.Camera.GetScreenPos(position), null, Color.White, 0, new Vector2(1 + _rectangleTexture.Width / 2f,1+ _rectangleTexture.Height / 2f), 1, SpriteEffects.None, _layer);
         }
     }
 }
