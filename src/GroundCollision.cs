@@ -115,7 +115,7 @@ public class GroundCollision : Microsoft.Xna.Framework.DrawableGameComponent
 
         m_Geom = GeomFactory.Instance.CreatePolygonGeom(m_Simulator, m_Body, vert, 0);
         m_Geom.CollisionCategories = CollisionCategory.Cat1;          // Put this geom into category 1
-        m_Geom.CollisionCategories = CollisionCategory.Cat5;
+        m_Geom.CollisionCategories |= CollisionCategory.Cat5;
         // Farseer keeps geoms that share a nonzero collision group from colliding with each other.
         m_Geom.CollisionGroup = 100;
         // Zero restitution, so objects landing on the ground don't bounce.

@@ -264,11 +264,12 @@ namespace Quadaza
         {
             foreach (FlowerField.FlowerField i in game.Components.OfType<FlowerField.FlowerField>())
             {
-                // Each flower field overwrites the state in turn, so with several fields the last
-                // one in component order decides whether hay fever stays on.
+                // The first healthy field the Lych stands in turns hay fever on and ends the
+                // search, so a later field cannot turn it off again.
                 if (i.IsInField(m_Body.Position.X) && i.GetFlowerState() == "healthy")
                 {
                     m_Animation_State = Animation_State.hayFever;
+                    break;
                 }
                 else
                 {

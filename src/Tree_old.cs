@@ -62,9 +62,9 @@ namespace Quadaza
             // texture is drawn from its top-left corner.
             m_Center = vertices.GetCentroid();
             m_Body = BodyFactory.Instance.CreatePolygonBody(game.PhysicsSimulator, vertices, 5);
-            // The body position is passed through the camera's screen conversion before the body
-            // is made static, so it never moves afterwards.
-            m_Body.Position = game.Camera.GetScreenPos(m_Position);
+            // The body sits at the given world position and is made static below, so it never
+            // moves afterwards.
+            m_Body.Position = m_Position;
             m_Geom = GeomFactory.Instance.CreatePolygonGeom(game.PhysicsSimulator, m_Body, vertices, 0);
             m_Geom.CollidesWith = FarseerGames.FarseerPhysics.CollisionCategory.All;
             m_Geom.RestitutionCoefficient = 0.0f;
