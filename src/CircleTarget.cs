@@ -98,7 +98,7 @@ namespace Quadaza
                                                                  MathHelper.ToRadians(90));
             m_AimGeom.CollisionResponseEnabled = false;
 
-            DrawOrder = 15; //Apparently draws below the spells and higher in Z than the game world, text ..etc
+            DrawOrder = (int)ComponentDrawOrder.Target; //Apparently draws below the spells and higher in Z than the game world, text ..etc
             m_TargetState = CircleTargetState.InMotion;
             
             Visible = false; // Don't need to see it yet.

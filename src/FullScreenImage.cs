@@ -20,7 +20,7 @@ namespace Quadaza
             : base(game)
         {
             m_Game = game;
-            DrawOrder = 19;
+            DrawOrder = (int)ComponentDrawOrder.NonPlayScreen;
             // Loads in the constructor, so Content must already be usable when the component is
             // created.
             m_Texture = game.Content.Load<Texture2D>(texture);

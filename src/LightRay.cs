@@ -38,7 +38,7 @@ namespace Quadaza
 
         public LightRay(QuadazaGame game, Vector2 position) : base(game)
         {
-            DrawOrder = 10;
+            DrawOrder = (int)ComponentDrawOrder.LightRay;
             this.game = game;
             m_Position = position;
             m_LightRay = game.Content.Load<Texture2D>("Images/LightRay/LightRay");

@@ -128,7 +128,7 @@ namespace Quadaza
         public Lych(QuadazaGame game)
             : base(game)
         {
-            DrawOrder = 9;
+            DrawOrder = (int)ComponentDrawOrder.Lych;
             this.game = game;
         }
         public override void Initialize()

@@ -76,7 +76,7 @@ namespace Quadaza
         {
             m_Game = game;
             this.ParticleTexture = game.Content.Load<Texture2D>(TexturePath);
-            base.DrawOrder = 13;
+            base.DrawOrder = (int)ComponentDrawOrder.GenericParticles;
         }
 
         protected abstract void InitializeConstants();

@@ -70,7 +70,7 @@ namespace Quadaza
         public Rock(Game game, SpriteBatch spriteBatch, PhysicsSimulator simulator)
             : base(game)
         {
-            this.DrawOrder = 12;
+            this.DrawOrder = (int)ComponentDrawOrder.Rock;
             m_Simulator = simulator;
             m_SpriteBatch = spriteBatch; ;
             m_Rock = Game.Content.Load<Texture2D>(@"Textures/Rock");

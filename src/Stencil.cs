@@ -19,7 +19,7 @@ namespace Quadaza
         public Stencil(QuadazaGame game)
             : base(game)
         {
-            DrawOrder = 5;
+            DrawOrder = (int)ComponentDrawOrder.Stencil;
 
             this.game = game;
             m_OccludeLightRay = Game.Content.Load<Texture2D>("Images/Cloud/TempOccludeLightRay");

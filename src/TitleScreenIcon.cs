@@ -24,9 +24,9 @@ namespace Quadaza
         {
             m_Position = position;
             m_Game = game;
-            // Fixed draw order of 20 until SetDrawOrder replaces it with the integer value of a
+            // Draws as a non-play icon until SetDrawOrder replaces it with another
             // ComponentDrawOrder member.
-            DrawOrder = 20;
+            DrawOrder = (int)ComponentDrawOrder.NonPlayIcons;
             m_Texture = game.Content.Load<Texture2D>(texture);
             m_NewGame = true;
         }

@@ -46,7 +46,7 @@ namespace Quadaza
         {
             m_Position = position;
             this.game = game;
-            DrawOrder = 7;
+            DrawOrder = (int)ComponentDrawOrder.Tree;
         }
 
         public override void Initialize()

@@ -69,7 +69,7 @@ namespace Quadaza.FlowerField
 
         public FlowerField(QuadazaGame game) : base(game)
         {
-            DrawOrder = 8;
+            DrawOrder = (int)ComponentDrawOrder.FlowerField;
 
             this.game = game;
         }

@@ -22,7 +22,7 @@ namespace Quadaza.Layers
         public Background1(QuadazaGame game)
             : base(game)
         {
-            DrawOrder = 2;
+            DrawOrder = (int)ComponentDrawOrder.Background1;
             this.game = game;
         }
 

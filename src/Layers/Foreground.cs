@@ -13,7 +13,7 @@ namespace Quadaza.Layers
         public Foreground(QuadazaGame game)
             : base(game)
         {
-            this.DrawOrder = 3;
+            this.DrawOrder = (int)ComponentDrawOrder.Background;
             this.game = game;
         }
 

@@ -27,7 +27,7 @@ namespace Quadaza.Layers
         public Layer(QuadazaGame game)
             : base(game)
         {
-            DrawOrder = 3;
+            DrawOrder = (int)ComponentDrawOrder.Background;
             this.game = game;
         }
 

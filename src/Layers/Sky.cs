@@ -21,7 +21,7 @@ namespace Quadaza.Layers
         public Sky(QuadazaGame game)
             : base(game)
         {
-            DrawOrder = 1;
+            DrawOrder = (int)ComponentDrawOrder.Sky;
             this.game = game;
 
         }

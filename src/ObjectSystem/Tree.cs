@@ -51,7 +51,7 @@ namespace Quadaza.ObjectSystem
         public override void Initialize()
         {
             base.Initialize();
-            DrawOrder = 6;
+            DrawOrder = (int)ComponentDrawOrder.Tree2;
             m_Body.IsStatic = true;
             m_Geom.CollisionResponseEnabled = false;
             SetMapOffset(new Vector2(0, 15));

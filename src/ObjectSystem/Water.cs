@@ -47,7 +47,7 @@ namespace Quadaza.ObjectSystem
         public Water(QuadazaGame game, Vector2 position, Vector2 colPosition, string name)
             : base(game)
         {
-            base.DrawOrder = 14;
+            base.DrawOrder = (int)ComponentDrawOrder.Water;
             m_WaterPos = position;
             m_WaterName = name;
             m_CollisionPos = colPosition;
