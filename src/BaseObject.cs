@@ -35,7 +35,7 @@ namespace Quadaza
         protected float Mass;
         protected float Burnable_Mass;
         protected int Temperature;
-        protected int Temperature_Norm = 50;
+        protected int Temperature_Norm = World_Settings.Ambient_Temperature;
         #endregion
         #endregion
 

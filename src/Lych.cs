@@ -187,7 +187,7 @@ namespace Quadaza
         {
             // Past an X position of 8800 the character neither updates nor draws; every per-frame
             // step below is skipped, so health, mana, input and camera all freeze there.
-            if (XPosition > 8800)
+            if (XPosition > World_Settings.WorldEnd)
             {
             }
             else
@@ -230,7 +230,7 @@ namespace Quadaza
 
         public override void Draw(GameTime gameTime)
         {
-            if (XPosition > 8800)
+            if (XPosition > World_Settings.WorldEnd)
             {
 
             }
@@ -486,13 +486,13 @@ namespace Quadaza
             // 400..600 band.
             Vector2 RelPos = game.Camera.GetScreenPos(new Vector2(m_Body.Position.X, StartPos.Y));
 
-            if (RelPos.X > 600)
+            if (RelPos.X > World_Settings.StartScrollRight)
             {
-                game.Camera.Offset = m_Body.Position.X - 600;
+                game.Camera.Offset = m_Body.Position.X - World_Settings.StartScrollRight;
             }
-            if (RelPos.X < 400)
+            if (RelPos.X < World_Settings.StartScrollLeft)
             {
-                game.Camera.Offset = m_Body.Position.X - 400;
+                game.Camera.Offset = m_Body.Position.X - World_Settings.StartScrollLeft;
             }
         }
 

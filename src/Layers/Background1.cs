@@ -39,7 +39,7 @@ namespace Quadaza.Layers
         {
             // When the camera passes the start of the third tile, the first tile is dropped and
             // the next numbered tile is appended.
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2048)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
                 // The suffix after '.' is the first tile's number. With Background1.1 first,
@@ -47,20 +47,20 @@ namespace Quadaza.Layers
                 int number = Convert.ToInt16(m_FirstTexture.Split('.')[1]) + 3;
                 m_FirstTexture = "Images/Background/Background1." + (number - 2);
                 m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/Background1." + number));
-                m_FirstPos += 1024;
+                m_FirstPos += World_Settings.ImageWidth;
             }
         }
         protected override void ShiftImagesLeft()
         {
             // When the camera falls back before the second tile, the last tile is dropped and tile
             // n-1 is prepended. At Background1.1 this would ask for Background1.0.
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + 1024)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
                 int number = Convert.ToInt16(m_FirstTexture.Split('.')[1]) - 1;
                 m_FirstTexture = "Images/Background/Background1." + number;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
-                m_FirstPos -= 1024;
+                m_FirstPos -= World_Settings.ImageWidth;
             }
         }
     }//End Class

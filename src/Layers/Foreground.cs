@@ -33,7 +33,7 @@ namespace Quadaza.Layers
         {
             // When the camera goes left past one tile width beyond the first tile's start, the
             // rightmost tile is dropped and tile n-1 is added in front.
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + 1024)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
                 String parsingString = m_FirstTexture;
@@ -42,13 +42,13 @@ namespace Quadaza.Layers
                 int newLayerImageNum = Convert.ToInt16(parsingString.Split('.')[1]) - 1;
                 m_FirstTexture = "Images/Background/Layer1." + newLayerImageNum;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
-                m_FirstPos -= 1024;
+                m_FirstPos -= World_Settings.ImageWidth;
             }
         }
 
         protected override void ShiftImagesRight()
         {
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2048)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
                 String parsingString = m_FirstTexture;
@@ -57,7 +57,7 @@ namespace Quadaza.Layers
                 int newLayerImageNum = Convert.ToInt16(parsingString.Split('.')[1]) + 3;
                 m_FirstTexture = "Images/Background/Layer1." + (newLayerImageNum - 2);
                 m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/Layer1." + newLayerImageNum));
-                m_FirstPos += 1024;
+                m_FirstPos += World_Settings.ImageWidth;
             }
         }
     }

@@ -65,7 +65,7 @@ namespace Quadaza.Layers
             {
                 // Tile i is placed at m_FirstPos + 1024*i, then scaled by layer distance for
                 // parallax. For example, the third tile sits at m_FirstPos + 2048.
-                game.SpriteBatch.Draw(background, game.Camera.GetScreenPosByDistance(new Vector2(m_FirstPos + (1024 * count), 0), m_LayerDistance), Color.White);
+                game.SpriteBatch.Draw(background, game.Camera.GetScreenPosByDistance(new Vector2(m_FirstPos + (World_Settings.ImageWidth * count), 0), m_LayerDistance), Color.White);
                 count++;
             }
             game.SpriteBatch.End();

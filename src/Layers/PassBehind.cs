@@ -34,7 +34,7 @@ namespace Quadaza.Layers
             // When the offset moves inside the first image, the rightmost one is dropped and the
             // image numbered one lower is added on the left. Texture names must keep exactly one
             // dot before the number for Split to work.
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + 1024)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
                 string s = m_FirstTexture;
@@ -42,7 +42,7 @@ namespace Quadaza.Layers
                 i--;
                 m_FirstTexture = "Images/Background/PassBehind." + i;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
-                m_FirstPos -= 1024;
+                m_FirstPos -= World_Settings.ImageWidth;
             }
         }
 
@@ -51,7 +51,7 @@ namespace Quadaza.Layers
             // When the offset passes the third image's start (m_FirstPos + 2048), the leftmost is
             // dropped. With first index n, the new last image is n + 3 and the new first is n + 1;
             // for n = 1 it loads PassBehind.4 and the first becomes PassBehind.2.
-            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2048)
+            if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
                 string s = m_FirstTexture;
@@ -59,7 +59,7 @@ namespace Quadaza.Layers
                 i += 3;
                 m_FirstTexture = "Images/Background/PassBehind." + (i-2);
                 m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/PassBehind." + i));
-                m_FirstPos += 1024;
+                m_FirstPos += World_Settings.ImageWidth;
             }
         }
     }

@@ -51,7 +51,7 @@ namespace Quadaza.ObjectSystem
 
             // The emitter sits at the same x = 8800 that triggers the ending, so the sparkles mark
             // the goal.
-            Rectangle rect = new Rectangle(8800, 350, 150, 100);
+            Rectangle rect = new Rectangle(World_Settings.WorldEnd, 350, 150, 100);
             m_Sparkles.Active = true;
             m_Sparkles.SetRectangleEmitter = rect;
             m_Sparkles.d_LifeMin_Particle = 60;
@@ -80,7 +80,7 @@ namespace Quadaza.ObjectSystem
             // Once the player passes x = 8800 the scene leaves Waiting for good; the Final check
             // stops this from pulling it back to GrowingDark every frame. Setting the emitter
             // lifespan to 0 stops the sparkles.
-            if (playerObj.XPosition > 8800 && m_State != State.Final)
+            if (playerObj.XPosition > World_Settings.WorldEnd && m_State != State.Final)
             {
                 m_State = State.GrowingDark;
                 m_Sparkles.d_Lifespan_Emitter = 0;
@@ -129,7 +129,7 @@ namespace Quadaza.ObjectSystem
 
             // All ending graphics are anchored to world point (8800, 250), so they scroll with the
             // camera; the darkness overlay alone uses fixed screen coordinates.
-            Vector2 pos = ((QuadazaGame)Game).Camera.GetScreenPos(new Vector2(8800, 250));
+            Vector2 pos = ((QuadazaGame)Game).Camera.GetScreenPos(new Vector2(World_Settings.WorldEnd, 250));
             if (m_State == State.Waiting)
             {
                 ((QuadazaGame)Game).SpriteBatch.Draw(m_TomeBG,

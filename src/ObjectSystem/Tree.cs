@@ -104,7 +104,7 @@ namespace Quadaza.ObjectSystem
             m_Geom.CollisionCategories = CollisionCategory.Cat4; // New Collision Category
 
             Mass = 500;
-            Temperature = 50;
+            Temperature = World_Settings.Ambient_Temperature;
         }
 
         public override void Update(GameTime gameTime)
