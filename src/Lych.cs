@@ -334,7 +334,6 @@ namespace Quadaza
         }
         private void Process_Keyboard()
         {
-            KeyboardState keys = Keyboard.GetState();
             if (m_Player_State != State.Dead)
             {
                 Process_Keyboard_Movement();

@@ -121,7 +121,7 @@ namespace Quadaza
             this.StartScale = StartScale;
             this.EndScale = EndScale;
             // Callers set c_Color after this call, or it stays white.
-            this.m_Color = new Color(255, 255, 255, (byte)255);
+            this.m_Color = new Color(255, 255, 255, 255);
             TimeSinceStart = 0.0f;
             // Farseer geoms that share a nonzero collision group do not collide with each other.
             this.m_Geom.CollisionGroup = 90;

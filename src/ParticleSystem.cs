@@ -58,7 +58,7 @@ namespace Quadaza
         protected Texture2D ParticleTexture;
         protected SpriteBlendMode spriteBlendMode;
         protected bool PhysicsEnabled = true;
-        private Color PreferedColor = new Color(255, 255, 255, (byte)255);
+        private Color PreferedColor = new Color(255, 255, 255, 255);
         protected bool ExponentialTimeEnabled = false;
         protected double Rotation = 0.0;
         protected double Rotation_Delta = 0.0;

@@ -170,7 +170,7 @@ namespace Quadaza
             m_Menu = new TitleScreenIcon(this, new Vector2(650, 200), "Images/Screens/NewGameContinue2");
             m_Pointer = new TitleScreenIcon(this, new Vector2(585, 204), "Images/Screens/SkeletonPointer");
 
-            m_SaveGameManager = new SaveGameStorage(); ;
+            m_SaveGameManager = new SaveGameStorage();
 
             // Positive Y is downward on screen, so this gravity pulls bodies down.
             m_Simulator = new PhysicsSimulator(new Vector2(0, 9.8f));

@@ -72,11 +72,11 @@ namespace Quadaza
         {
             this.DrawOrder = (int)ComponentDrawOrder.Rock;
             m_Simulator = simulator;
-            m_SpriteBatch = spriteBatch; ;
+            m_SpriteBatch = spriteBatch;
             m_Rock = Game.Content.Load<Texture2D>(@"Textures/Rock");
             // Integer halves of the viewport, e.g. 1024x768 gives (512,384).
-            m_XLocation = (int)(Game.GraphicsDevice.Viewport.Width / 2);
-            m_YLocation = (int)(Game.GraphicsDevice.Viewport.Height / 2);
+            m_XLocation = Game.GraphicsDevice.Viewport.Width / 2;
+            m_YLocation = Game.GraphicsDevice.Viewport.Height / 2;
         }
 
         public override void Initialize()
@@ -92,7 +92,7 @@ namespace Quadaza
             // (32,30) with the body at (512,384) draws at (480,354).
             m_Center = vertices.GetCentroid();
             m_RockBody = BodyFactory.Instance.CreatePolygonBody(m_Simulator, vertices, 5);
-            m_RockBody.Position = new Vector2((float)m_XLocation, (float)m_YLocation);
+            m_RockBody.Position = new Vector2(m_XLocation, m_YLocation);
 
             m_RockGeom = GeomFactory.Instance.CreatePolygonGeom(m_Simulator, m_RockBody, vertices, 1f);
             m_RockGeom.CollisionCategories = CollisionCategory.Cat2;          // Put this geom into category 2

@@ -79,16 +79,12 @@ namespace Quadaza
 
         public override void Update(GameTime gameTime)
         {
-            float angle1 = MathHelper.ToRadians(30);
-            float angle2 = MathHelper.ToRadians(-30);
-
             base.Update(gameTime);
         }
 
         public override void Draw(GameTime gameTime)
         {
             game.SpriteBatch.Begin();
-            Vector2 centre = m_Body.Position - m_Center;
             // Subtracting the centroid turns the body position back into the texture's top-left
             // corner before converting to screen space.
             game.SpriteBatch.Draw(m_Texture, game.Camera.GetScreenPos(m_Body.Position-m_Center), Color.White);

@@ -36,10 +36,9 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
-                String parsingString = m_FirstTexture;
                 // The tile index is read from the text after the first '.' in the asset name, so
                 // the path must contain no other dot before it.
-                int newLayerImageNum = Convert.ToInt16(parsingString.Split('.')[1]) - 1;
+                int newLayerImageNum = Convert.ToInt16(m_FirstTexture.Split('.')[1]) - 1;
                 m_FirstTexture = "Images/Background/Layer1." + newLayerImageNum;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
                 m_FirstPos -= World_Settings.ImageWidth;
@@ -51,10 +50,9 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
-                String parsingString = m_FirstTexture;
                 // Leftmost n becomes n+1, and n+3 is appended. Example: tiles 1,2,3 become 2,3,4
                 // once the camera passes m_FirstPos + 2048.
-                int newLayerImageNum = Convert.ToInt16(parsingString.Split('.')[1]) + 3;
+                int newLayerImageNum = Convert.ToInt16(m_FirstTexture.Split('.')[1]) + 3;
                 m_FirstTexture = "Images/Background/Layer1." + (newLayerImageNum - 2);
                 m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/Layer1." + newLayerImageNum));
                 m_FirstPos += World_Settings.ImageWidth;

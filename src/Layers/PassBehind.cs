@@ -37,8 +37,7 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
-                string s = m_FirstTexture;
-                int i = Convert.ToInt16((s.Split('.'))[1]);
+                int i = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
                 i--;
                 m_FirstTexture = "Images/Background/PassBehind." + i;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
@@ -54,8 +53,7 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
-                string s = m_FirstTexture;
-                int i = Convert.ToInt16((s.Split('.'))[1]);
+                int i = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
                 i += 3;
                 m_FirstTexture = "Images/Background/PassBehind." + (i-2);
                 m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/PassBehind." + i));

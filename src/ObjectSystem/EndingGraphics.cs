@@ -51,9 +51,8 @@ namespace Quadaza.ObjectSystem
 
             // The emitter sits at the same x = 8800 that triggers the ending, so the sparkles mark
             // the goal.
-            Rectangle rect = new Rectangle(World_Settings.WorldEnd, 350, 150, 100);
             m_Sparkles.Active = true;
-            m_Sparkles.SetRectangleEmitter = rect;
+            m_Sparkles.SetRectangleEmitter = new Rectangle(World_Settings.WorldEnd, 350, 150, 100);
             m_Sparkles.d_LifeMin_Particle = 60;
             m_Sparkles.d_LifeMax_Particle = 150;
             m_Sparkles.d_AccellerationMin_Particle = 10;
@@ -61,7 +60,7 @@ namespace Quadaza.ObjectSystem
             m_Sparkles.d_SpeedMin_Particle = 5;
             m_Sparkles.d_SpeedMax_Particle = 10;
             m_Sparkles.d_ScaleEnd_Particle = 0.35f;
-            m_Sparkles.d_Tint = new Color((byte)255, (byte)255, (byte)128);
+            m_Sparkles.d_Tint = new Color(255, 255, 128);
             m_Sparkles.d_SpawnRate_Emitter = 10;
 
             base.Initialize();

@@ -100,7 +100,7 @@ namespace Quadaza.ObjectSystem
             m_Glitter.d_LifeMax_Particle = 180;
             m_Glitter.d_ScaleStart_Particle = .15f;
             m_Glitter.d_ScaleEnd_Particle = .25f;
-            m_Glitter.d_Tint = new Color((byte) 200, (byte) 255, (byte) 200);
+            m_Glitter.d_Tint = new Color(200, 255, 200);
             m_Geom.CollisionCategories = CollisionCategory.Cat4; // New Collision Category
 
             Mass = 500;
