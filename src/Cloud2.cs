@@ -94,16 +94,16 @@ namespace Quadaza
 
             // Fixed quad in world units. Update repositions its body every frame, so only the
             // shape given here lasts.
-            Vector2[] vertices3 = new Vector2[4];
-            vertices3[0] = new Vector2(240, 100);
-            vertices3[1] = new Vector2(310, 100);
-            vertices3[2] = new Vector2(260, 768);
-            vertices3[3] = new Vector2(180, 768);
-            Vertices v3 = new Vertices(vertices3);
+            Vector2[] narrowCorners = new Vector2[4];
+            narrowCorners[0] = new Vector2(240, 100);
+            narrowCorners[1] = new Vector2(310, 100);
+            narrowCorners[2] = new Vector2(260, 768);
+            narrowCorners[3] = new Vector2(180, 768);
+            Vertices narrowVertices = new Vertices(narrowCorners);
             
-            m_BodyNarrow = BodyFactory.Instance.CreatePolygonBody(physicsSimulator, v3, 1);
+            m_BodyNarrow = BodyFactory.Instance.CreatePolygonBody(physicsSimulator, narrowVertices, 1);
             m_BodyNarrow.IsStatic = true;
-            m_GeomNarrow = GeomFactory.Instance.CreatePolygonGeom(physicsSimulator, m_BodyNarrow, v3, 0);
+            m_GeomNarrow = GeomFactory.Instance.CreatePolygonGeom(physicsSimulator, m_BodyNarrow, narrowVertices, 0);
             m_GeomNarrow.CollisionResponseEnabled = false;
             
             m_Camera = ((QuadazaGame)Game).Camera;

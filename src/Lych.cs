@@ -387,7 +387,7 @@ namespace Quadaza
 
             // 0.0174532925 is π/180, so one pixel of horizontal mouse travel turns the aim by one
             // degree.
-            float timecalc =0.0174532925f;
+            float radiansPerPixel =0.0174532925f;
 
             float MouseChange = LastMouseX - mouse.X;
             LastMouseX = mouse.X;
@@ -408,9 +408,9 @@ namespace Quadaza
             // Both branches reduce to AimingAngle -= MouseChange × π/180. Moving the mouse right
             // increases the angle.
             if (MouseChange < 0)
-                AimingAngle -= timecalc * (MouseChange);
+                AimingAngle -= radiansPerPixel * (MouseChange);
             if (MouseChange > 0)
-                AimingAngle += timecalc * -(MouseChange);
+                AimingAngle += radiansPerPixel * -(MouseChange);
 
             // Wraps the angle into [0, 2π). Adding 2π once only works because one frame's change
             // stays below 2π.
@@ -458,22 +458,22 @@ namespace Quadaza
         {
             // FirstOrDefault returns null if no CircleTarget component exists, and the calls below
             // assume one is present.
-            CircleTarget m_Circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
+            CircleTarget circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
             switch (m_Spell)
             {
                 case Spell.Cold:
                     {
-                        m_Circle.ChangeTargetColor("Cold");
+                        circle.ChangeTargetColor("Cold");
                         break;
                     }
                 case Spell.Fire:
                     {
-                        m_Circle.ChangeTargetColor("Heat");
+                        circle.ChangeTargetColor("Heat");
                         break;
                     }
                 case Spell.Wind:
                     {
-                        m_Circle.ChangeTargetColor("Wind");
+                        circle.ChangeTargetColor("Wind");
                         break;
                     }
             }
@@ -536,9 +536,9 @@ namespace Quadaza
 
         private void Cast(float Direction, Spell SpellType)
         {
-            CircleTarget m_Circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
+            CircleTarget circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
             // Spells take effect only while the target circle is in motion.
-            if (m_Circle.TargetState == CircleTargetState.InMotion)
+            if (circle.TargetState == CircleTargetState.InMotion)
             {
                 switch (SpellType)
                 {
@@ -547,7 +547,7 @@ namespace Quadaza
                             if (Cur_Mana >= ColdManaCost && Frames > m_SpellCooldown)
                             {
                                 Casting_Sparkles();
-                                Heat_Absorb(m_Circle, Direction);
+                                Heat_Absorb(circle, Direction);
                             }
                             break;
                         }
@@ -569,7 +569,7 @@ namespace Quadaza
                             if (Cur_Mana >= WindManaCost && Frames > m_SpellCooldown)
                             {
                                 Casting_Sparkles();
-                                Wind_Blast(m_Circle, Direction);
+                                Wind_Blast(circle, Direction);
                                 m_SpellCooldown = Frames + 40;
                             }
                             break;
@@ -585,13 +585,13 @@ namespace Quadaza
 
         private void Heat_Inject(float Direction)
         {
-            CircleTarget m_Circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
+            CircleTarget circle = game.Components.OfType<CircleTarget>().FirstOrDefault();
             // The first call configures the emitter and moves to Casting. Later calls grow the
             // emitter radius and particle count by 1 per frame while the button is held.
             if (m_Cast_State == Cast_State.Initializing)
             {
                 m_FireParticles.Active = true;
-                m_FireParticles.SetCircleEmitter = new BoundingSphere(new Vector3(m_Circle.CenterPosition.X, m_Circle.CenterPosition.Y, 0), 50);
+                m_FireParticles.SetCircleEmitter = new BoundingSphere(new Vector3(circle.CenterPosition.X, circle.CenterPosition.Y, 0), 50);
                 m_FireParticles.d_ParticleDirection = new Vector2((float)Math.Cos(Direction), (float)Math.Sin(Direction));
                 m_FireParticles.d_Lifespan_Emitter = 200;
                 m_FireParticles.d_MaxParticles_Emitter = 5;
@@ -614,7 +614,7 @@ namespace Quadaza
                 m_SpellCooldown = Frames + 30;
                 m_Cast_State = Cast_State.Tired;
             }
-            List<IPossessesHeat> hitFlammables = new List<IPossessesHeat>(m_Circle.GetTargetedFlammables());
+            List<IPossessesHeat> hitFlammables = new List<IPossessesHeat>(circle.GetTargetedFlammables());
 
             foreach (IPossessesHeat i in hitFlammables)
             {
@@ -624,15 +624,15 @@ namespace Quadaza
             // of 3.
             Cur_Mana -= HeatManaCost;
         }
-        private void Heat_Absorb(CircleTarget m_Target, float Direction)
+        private void Heat_Absorb(CircleTarget Target, float Direction)
         {
             Cur_Mana -= ColdManaCost;
         }
 
-        private void Wind_Blast(CircleTarget m_Target, float Direction)
+        private void Wind_Blast(CircleTarget Target, float Direction)
         {
             m_WindParticles.Active = true;
-            m_WindParticles.SetRectangleEmitter = new Rectangle((int)m_Target.CenterPosition.X, (int)m_Target.CenterPosition.Y, 5, 5);
+            m_WindParticles.SetRectangleEmitter = new Rectangle((int)Target.CenterPosition.X, (int)Target.CenterPosition.Y, 5, 5);
             m_WindParticles.d_ParticleDirection = new Vector2((float)Math.Cos(Direction), (float)Math.Sin(Direction));
             m_WindParticles.d_Lifespan_Emitter = 10;
             m_WindParticles.d_SpeedMin_Particle = 400;
@@ -647,12 +647,12 @@ namespace Quadaza
             {
                 Jump(new Vector2(0, VerticalJumpForce));
             }
-            List<IWindBlown> hitWindBlown = new List<IWindBlown>(m_Target.GetTargetedWindBlown());
+            List<IWindBlown> hitWindBlown = new List<IWindBlown>(Target.GetTargetedWindBlown());
             foreach (IWindBlown i in hitWindBlown)
             {
                 // The push vector runs from the character to the target centre, so its length
                 // grows with the distance.
-                i.ApplyWind(m_Target.CenterPosition - m_Body.Position);
+                i.ApplyWind(Target.CenterPosition - m_Body.Position);
             }
 
             Cur_Mana -= WindManaCost;

@@ -72,67 +72,67 @@ using Quadaza.FlowerField;
         /// </summary>
         public SaveInfo LoadGame()
         {
-            SaveInfo m_SaveInfo = new SaveInfo();
+            SaveInfo saveInfo = new SaveInfo();
             String temp;
             using (StreamReader loadStream = new StreamReader("savegame.txt"))
             {
                 temp = loadStream.ReadLine();
                 // Convert.ToBoolean accepts "True" or "False" in any case. A null line, as from an
                 // empty file, gives false.
-                m_SaveInfo.LoadOrNot = Convert.ToBoolean(temp);
-                if (m_SaveInfo.LoadOrNot == true)
+                saveInfo.LoadOrNot = Convert.ToBoolean(temp);
+                if (saveInfo.LoadOrNot == true)
                 {
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.Cur_Health = (float)Convert.ToDouble(temp);
+                    saveInfo.Cur_Health = (float)Convert.ToDouble(temp);
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.Cur_Mana = (float)Convert.ToDouble(temp);
+                    saveInfo.Cur_Mana = (float)Convert.ToDouble(temp);
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.Cur_Thermal = (float)Convert.ToDouble(temp);
+                    saveInfo.Cur_Thermal = (float)Convert.ToDouble(temp);
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.Lych_PositionX = (float)Convert.ToDouble(temp);
+                    saveInfo.Lych_PositionX = (float)Convert.ToDouble(temp);
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.Lych_PositionY = (float)Convert.ToDouble(temp);
+                    saveInfo.Lych_PositionY = (float)Convert.ToDouble(temp);
                     temp = loadStream.ReadLine();
                     // An unrecognised name leaves the tree state at its default, Healthy, the first
                     // enum member.
                     switch (temp)
                     {
                         case ("Healthy"):
-                            m_SaveInfo.m_TreeState = Tree.TreeState.Healthy;
+                            saveInfo.m_TreeState = Tree.TreeState.Healthy;
                             break;
                         case ("Burning"):
-                            m_SaveInfo.m_TreeState = Tree.TreeState.Burning;
+                            saveInfo.m_TreeState = Tree.TreeState.Burning;
                             break;
                         case ("Burned"):
-                            m_SaveInfo.m_TreeState = Tree.TreeState.Burned;
+                            saveInfo.m_TreeState = Tree.TreeState.Burned;
                             break;
                         case ("CoolingDown"):
-                            m_SaveInfo.m_TreeState = Tree.TreeState.CoolingDown;
+                            saveInfo.m_TreeState = Tree.TreeState.CoolingDown;
                             break;
                     }
                     temp = loadStream.ReadLine();
                     switch (temp)
                     {
                         case ("Healthy"):
-                            m_SaveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Healthy;
+                            saveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Healthy;
                             break;
                         case ("Burning"):
-                            m_SaveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Burning;
+                            saveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Burning;
                             break;
                         case ("Burned"):
-                            m_SaveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Burned;
+                            saveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.Burned;
                             break;
                         case ("BurnedOut"):
-                            m_SaveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.BurnedOut;
+                            saveInfo.m_FlowerState = FlowerField.FlowerField.FlowerState.BurnedOut;
                             break;
                     }
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.WaterFrame1 = Convert.ToInt32(temp);
+                    saveInfo.WaterFrame1 = Convert.ToInt32(temp);
                     temp = loadStream.ReadLine();
-                    m_SaveInfo.WaterFrame2 = Convert.ToInt32(temp);
+                    saveInfo.WaterFrame2 = Convert.ToInt32(temp);
                 }
             }
-            return m_SaveInfo;
+            return saveInfo;
         }
     }
 }

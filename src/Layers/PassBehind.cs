@@ -37,9 +37,9 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) < m_FirstPos + World_Settings.ImageWidth)
             {
                 m_Textures.RemoveLast();
-                int i = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
-                i--;
-                m_FirstTexture = "Images/Background/PassBehind." + i;
+                int number = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
+                number--;
+                m_FirstTexture = "Images/Background/PassBehind." + number;
                 m_Textures.AddFirst(game.Content.Load<Texture2D>(m_FirstTexture));
                 m_FirstPos -= World_Settings.ImageWidth;
             }
@@ -53,10 +53,10 @@ namespace Quadaza.Layers
             if (game.Camera.GetOffsetByDistance(m_LayerDistance) > m_FirstPos + 2 * World_Settings.ImageWidth)
             {
                 m_Textures.RemoveFirst();
-                int i = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
-                i += 3;
-                m_FirstTexture = "Images/Background/PassBehind." + (i-2);
-                m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/PassBehind." + i));
+                int number = Convert.ToInt16(m_FirstTexture.Split('.')[1]);
+                number += 3;
+                m_FirstTexture = "Images/Background/PassBehind." + (number-2);
+                m_Textures.AddLast(game.Content.Load<Texture2D>("Images/Background/PassBehind." + number));
                 m_FirstPos += World_Settings.ImageWidth;
             }
         }
